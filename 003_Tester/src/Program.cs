@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+using System.ServiceModel;
+
+namespace Tester
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            ServiceHost sh = null;
+            try
+            {
+                Application.EnableVisualStyles();
+                Application.SetCompatibleTextRenderingDefault(false);
+                Form1 f = new Form1();
+
+                try
+                {
+                    sh = new ServiceHost(typeof(LocalRepositoryService));
+                    // The form is cast to IExtension<ServiceHostBase> and attached before Open, so
+                    // the service can reach the window through the host's extensions; a form that
+                    // does not implement it throws here and lands in the catch.
+                    sh.Extensions.Add((IExtension<ServiceHostBase>)f);
+                    sh.Open();
+                }
+                catch (Exception e)
+                {
+                    // A failed host leaves the window usable, marked as lacking repository
+                    // features.
+                    f.Text += " No Repository Features";
+                    Trace.WriteLine(e);
+                }
+
+                Application.Run(f);
+            }
+            catch (Exception e)
+            {
+                Trace.WriteLine(e);
+            }
+            finally
+            {
+                // sh stays null when the constructor throws; a host that faulted on Open can still
+                // throw from Close here.
+                if (sh != null)
+                    sh.Close();
+            }
+        }
+    }
+}
