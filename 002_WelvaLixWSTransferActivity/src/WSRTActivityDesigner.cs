@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
-using System.Workflow.Activities.Rules.Design;
-using System.Workflow.ComponentModel.Serialization;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 

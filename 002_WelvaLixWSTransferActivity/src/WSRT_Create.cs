@@ -6,8 +6,6 @@ namespace WelvaLix.WSTransferActivity
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Compiler;
     using System.Workflow.ComponentModel.Design;
-    using System.Workflow.ComponentModel.Serialization;
-    using ESB.Core.ServiceBus;
     using WelvaLix.WSTransfer;
     using System.ServiceModel.Channels;
     using System.ServiceModel;

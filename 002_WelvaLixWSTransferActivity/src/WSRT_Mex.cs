@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Reflection;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel;
 using System.Workflow.Runtime;
 

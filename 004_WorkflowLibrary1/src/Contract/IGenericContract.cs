@@ -9,7 +9,6 @@ using System.ServiceModel.Security.Tokens;
 using System.ServiceModel.Security;
 using WelvaLix.ESB;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.Runtime;

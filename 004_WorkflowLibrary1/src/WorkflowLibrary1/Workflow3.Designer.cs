@@ -13,6 +13,8 @@ namespace WorkflowLibrary1
         {
             this.CanModifyActivities = true;
             System.Workflow.Activities.ChannelToken channeltoken1 = new System.Workflow.Activities.ChannelToken();
+            System.Workflow.ComponentModel.ActivityBind activitybind3 = new System.Workflow.ComponentModel.ActivityBind();
+            System.Workflow.ComponentModel.WorkflowParameterBinding workflowparameterbinding1 = new System.Workflow.ComponentModel.WorkflowParameterBinding();
             System.Workflow.Activities.TypedOperationInfo typedoperationinfo1 = new System.Workflow.Activities.TypedOperationInfo();
             System.Workflow.ComponentModel.ActivityBind activitybind1 = new System.Workflow.ComponentModel.ActivityBind();
             System.Workflow.ComponentModel.ActivityBind activitybind2 = new System.Workflow.ComponentModel.ActivityBind();
@@ -29,6 +31,11 @@ namespace WorkflowLibrary1
             channeltoken1.Name = "dispatcher";
             this.sendActivity1.ChannelToken = channeltoken1;
             this.sendActivity1.Name = "sendActivity1";
+            activitybind3.Name = "Notify";
+            activitybind3.Path = "MessageOutput";
+            workflowparameterbinding1.ParameterName = "message";
+            workflowparameterbinding1.SetBinding(System.Workflow.ComponentModel.WorkflowParameterBinding.ValueProperty, ((System.Workflow.ComponentModel.ActivityBind)(activitybind3)));
+            this.sendActivity1.ParameterBindings.Add(workflowparameterbinding1);
             typedoperationinfo1.ContractType = typeof(WelvaLix.ESB.IBroadcast);
             typedoperationinfo1.Name = "ProcessMessage";
             this.sendActivity1.ServiceOperationInfo = typedoperationinfo1;
@@ -40,7 +47,7 @@ namespace WorkflowLibrary1
             this.xslProcessor1.Mediators = null;
             activitybind1.Name = "/Parent";
             activitybind1.Path = "MessageInput";
-            activitybind2.Name = "/parent";
+            activitybind2.Name = "/Parent";
             activitybind2.Path = "MessageOutput";
             this.xslProcessor1.Name = "xslProcessor1";
             this.xslProcessor1.SetBinding(MediatorActivityLibrary.XslProcessor.MessageInputProperty, ((System.Workflow.ComponentModel.ActivityBind)(activitybind1)));

@@ -31,6 +31,7 @@ namespace WorkflowLibrary1
             // 
             this.Invoker.Name = "Invoker";
             this.Invoker.TargetWorkflow = typeof(WorkflowLibrary1.BusinessWorkflow1);
+            this.Invoker.Invoking += new System.EventHandler(this.ProcessMessage);
             // 
             // Transformer_IN
             // 

@@ -10,7 +10,6 @@ using System.Workflow.Activities;
 using System.Workflow.Activities.Rules;
 using System.Workflow.ComponentModel;
 using System.Workflow.ComponentModel.Compiler;
-using System.Workflow.ComponentModel.Serialization;
 using System.Workflow.ComponentModel.Design;
 using System.Workflow.Runtime;
 
@@ -82,7 +81,7 @@ namespace WorkflowLibrary1
             // message is used.
             this._returnValue = Message.CreateMessage(MessageVersion.Default, "http://schemas.xmlsoap.org/ws/2004/09/transfer/CreateResponse", reader);
 
-            MessageHeader h = MessageHeader.CreateHeader("ResourceTransfer", "http://schemas.xmlsoap.org/ws/2006/08/resourceTransfer", null);
+            MessageHeader h = MessageHeader.CreateHeader("ResourceTransfer", "http://schemas.xmlsoap.org/ws/2006/08/resourceTransfer", null, new System.Runtime.Serialization.DataContractSerializer(typeof(object)));
             this._returnValue.Headers.Add(h);
         }
     }

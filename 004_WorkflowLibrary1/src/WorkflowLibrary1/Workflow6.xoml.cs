@@ -7,7 +7,6 @@ namespace WorkflowLibrary1
     using System.Workflow.Activities;
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Compiler;
-    using System.Workflow.ComponentModel.Serialization;
     using System.Workflow.Runtime;
     using System.Xml;
     using System.ServiceModel;
@@ -351,6 +350,7 @@ namespace WorkflowLibrary1
             // 
             this.Mex.Name = "Mex";
             this.Mex.Wsdl = null;
+            this.Mex.Invoking += new System.EventHandler(this.MexMessage);
             this.Mex.SetBinding(WelvaLix.WSTransferActivity.WSRT_Mex.MessageRequestProperty, ((System.Workflow.ComponentModel.ActivityBind)(activitybind5)));
             this.Mex.SetBinding(WelvaLix.WSTransferActivity.WSRT_Mex.MessageResponseProperty, ((System.Workflow.ComponentModel.ActivityBind)(activitybind6)));
             // 

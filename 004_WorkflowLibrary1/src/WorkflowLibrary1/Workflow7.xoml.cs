@@ -4,7 +4,6 @@ namespace WorkflowLibrary1
     using System.Workflow.Activities;
     using System.Workflow.ComponentModel;
     using System.Workflow.ComponentModel.Compiler;
-    using System.Workflow.ComponentModel.Serialization;
     using System.Workflow.Runtime;
 
     #region Activity 1
