@@ -8,8 +8,12 @@ namespace Enterprise.Tests
     [Collection("services")]
     public class ClientTests
     {
+        readonly ServicesFixture services;
+
         public ClientTests(ServicesFixture services)
         {
+            this.services = services;
+            services.Mark();
         }
 
         static string Folder()
@@ -41,6 +45,7 @@ namespace Enterprise.Tests
             string output = Run(Folder(), 4);
             Assert.Contains("Test: #0\n", output);
             Assert.Contains("Test: #1\n", output);
+            Assert.True(services.Printed("ITest3.Ping3(\"Hello World\")"));
         }
 
         [Fact]

@@ -92,7 +92,7 @@ namespace Enterprise.Tests
             workflow.Processor.MediatorIndex = mediatorIndex;
             instance.Start();
             Assert.Equal("urn:test/Echo", workflow.Output.Headers.Action);
-            return TransferMessageTests.Body(workflow.Output);
+            return Call.Body(workflow.Output).OuterXml;
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Threading;
+using System.Xml;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -28,11 +29,19 @@ namespace Enterprise.Tests
         /// <summary>What the services printed so far.</summary>
         public string Output { get { return output.ToString(); } }
 
-        /// <summary>Waits up to ten seconds for the services to print text.</summary>
+        int mark;
+
+        /// <summary>Printed looks only at what the services print from now on.</summary>
+        public void Mark()
+        {
+            mark = Output.Length;
+        }
+
+        /// <summary>Waits up to ten seconds for the services to print text after the mark.</summary>
         public bool Printed(string text)
         {
-            for (int i = 0; i < 100 && !Output.Contains(text); i++) Thread.Sleep(100);
-            return Output.Contains(text);
+            for (int i = 0; i < 100 && !Output.Substring(mark).Contains(text); i++) Thread.Sleep(100);
+            return Output.Substring(mark).Contains(text);
         }
 
         public void Dispose()
@@ -53,6 +62,14 @@ namespace Enterprise.Tests
         public static T Channel<T>(int port, string path)
         {
             return new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), string.Format("net.tcp://localhost:{0}/{1}", port, path)).CreateChannel();
+        }
+
+        /// <summary>The body element of a message.</summary>
+        public static XmlElement Body(Message message)
+        {
+            XmlDocument body = new XmlDocument();
+            body.Load(message.GetReaderAtBodyContents());
+            return body.DocumentElement;
         }
 
         /// <summary>Sends a message as it is and returns the buffered answer.</summary>

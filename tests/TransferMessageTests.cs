@@ -12,14 +12,6 @@ namespace Enterprise.Tests
     {
         const string RT = "http://schemas.xmlsoap.org/ws/2006/08/resourceTransfer";
 
-        /// <summary>The body element as text.</summary>
-        internal static string Body(Message message)
-        {
-            XmlDictionaryReader reader = message.GetReaderAtBodyContents();
-            reader.MoveToContent();
-            return reader.ReadOuterXml();
-        }
-
         static Message Request(string operation, string body)
         {
             return TransferServiceTests.Request(operation, body, true);
@@ -98,18 +90,17 @@ namespace Enterprise.Tests
             Assert.Equal(MessageVersion.Default, created.Version);
             Assert.Equal(Transfer.Namespace + "/CreateResponse", created.Headers.Action);
             Assert.True(created.Headers.FindHeader("ResourceTransfer", RT) >= 0);
-            XmlDocument body = new XmlDocument();
-            body.Load(created.GetReaderAtBodyContents());
-            Assert.Equal("ResourceCreated", body.DocumentElement.LocalName);
-            Assert.Equal(Transfer.Namespace, body.DocumentElement.NamespaceURI);
-            Assert.Equal("net.tcp://localhost:9008/Resource", body.DocumentElement.InnerText);
+            XmlElement body = Call.Body(created);
+            Assert.Equal("ResourceCreated", body.LocalName);
+            Assert.Equal(Transfer.Namespace, body.NamespaceURI);
+            Assert.Equal("net.tcp://localhost:9008/Resource", body.InnerText);
 
             XmlDocument resource = new XmlDocument();
             resource.LoadXml("<Resource xmlns='urn:test'>r</Resource>");
             Message got = new GetResponse(false) { Resource = resource.DocumentElement }.CreateMessage();
             Assert.Equal(Transfer.Namespace + "/GetResponse", got.Headers.Action);
             Assert.True(got.Headers.FindHeader("ResourceTransfer", RT) < 0);
-            Assert.Equal("<Resource xmlns=\"urn:test\">r</Resource>", Body(got));
+            Assert.Equal("<Resource xmlns=\"urn:test\">r</Resource>", Call.Body(got).OuterXml);
 
             Assert.Equal(Transfer.Namespace + "/DeleteResponse", new DeleteResponse().CreateMessage().Headers.Action);
         }

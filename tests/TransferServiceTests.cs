@@ -20,6 +20,7 @@ namespace Enterprise.Tests
         public TransferServiceTests(ServicesFixture services)
         {
             this.services = services;
+            services.Mark();
         }
 
         internal static Message Request(string operation, string body, bool resourceTransfer)
@@ -59,9 +60,8 @@ namespace Enterprise.Tests
 
             Message transfer = Send(Request("Get", "<Get xmlns='" + RT + "'><Expression Dialect='urn:dialect'>a</Expression></Get>", true));
             Assert.True(HasTransferHeader(transfer));
-            XmlDocument body = new XmlDocument();
-            body.Load(transfer.GetReaderAtBodyContents());
-            Assert.Equal("GetResult", body.DocumentElement.LocalName);
+            XmlElement body = Call.Body(transfer);
+            Assert.Equal("GetResult", body.LocalName);
             Assert.Equal(2, body.GetElementsByTagName("Result", RT).Count);
         }
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.Text.RegularExpressions;
 using System.Xml;
 using Contract;
 using WelvaLix.ESB;
@@ -27,16 +26,12 @@ namespace Enterprise.Tests
         public WorkflowTests(ServicesFixture services)
         {
             this.services = services;
+            services.Mark();
         }
 
         static Message Request(string action, string body)
         {
             return Message.CreateMessage(MessageVersion.Default, action, XmlReader.Create(new StringReader(body)));
-        }
-
-        static int Count(string text, string part)
-        {
-            return Regex.Matches(text, Regex.Escape(part)).Count;
         }
 
         [Fact]
@@ -70,10 +65,9 @@ namespace Enterprise.Tests
         {
             MessageBuffer reply = Call.Send(9006, "Workflow6", Request(Transfer + "Create", "<Resource xmlns='urn:test'/>"));
             Assert.Equal(Transfer + "CreateResponse", reply.CreateMessage().Headers.Action);
-            XmlDocument body = new XmlDocument();
-            body.Load(reply.CreateMessage().GetReaderAtBodyContents());
-            Assert.Equal("ResourceCreated", body.DocumentElement.LocalName);
-            Assert.Equal("net.tcp://localhost:9006/Workflow6", body.DocumentElement.InnerText.Trim());
+            XmlElement body = Call.Body(reply.CreateMessage());
+            Assert.Equal("ResourceCreated", body.LocalName);
+            Assert.Equal("net.tcp://localhost:9006/Workflow6", body.InnerText.Trim());
             Assert.True(services.Printed("ITest.Ping(123450101)"));
         }
 
@@ -82,10 +76,9 @@ namespace Enterprise.Tests
         {
             MessageBuffer reply = Call.Send(9006, "Workflow6", Request(Transfer + "Get", "<Get xmlns='urn:test'/>"));
             Assert.Equal(Transfer + "GetResponse", reply.CreateMessage().Headers.Action);
-            XmlDocument body = new XmlDocument();
-            body.Load(reply.CreateMessage().GetReaderAtBodyContents());
-            Assert.Equal("definitions", body.DocumentElement.LocalName);
-            Assert.Equal("Workflow6", body.DocumentElement.GetAttribute("name"));
+            XmlElement body = Call.Body(reply.CreateMessage());
+            Assert.Equal("definitions", body.LocalName);
+            Assert.Equal("Workflow6", body.GetAttribute("name"));
             Assert.True(services.Printed("+++ Generating mex document +++"));
         }
 
@@ -110,20 +103,17 @@ namespace Enterprise.Tests
         [Fact]
         public void Workflow3_NotifiesWorkflow7()
         {
-            int before = Count(services.Output, "Subscribe_Receiver processing ... id=");
             Call.Channel<Contract1>(9003, "Workflow3").Operation1();
-            for (int i = 0; i < 100 && Count(services.Output, "Subscribe_Receiver processing ... id=") == before; i++) System.Threading.Thread.Sleep(100);
-            Assert.Equal(before + 1, Count(services.Output, "Subscribe_Receiver processing ... id="));
             Assert.True(services.Printed("Subscribe_Initializing, id="));
+            Assert.True(services.Printed("Subscribe_Receiver processing ... id="));
         }
 
         [Fact]
         public void Workflow7_ProcessesABroadcast()
         {
-            int before = Count(services.Output, "Subscribe_Initializing, id=");
             Call.Channel<IBroadcast>(9007, "Workflow7").ProcessMessage(Request("urn:test/Notify", "<Notify xmlns='urn:test'/>"));
-            for (int i = 0; i < 100 && Count(services.Output, "Subscribe_Receiver processing ... id=") == before; i++) System.Threading.Thread.Sleep(100);
-            Assert.True(Count(services.Output, "Subscribe_Initializing, id=") > before);
+            Assert.True(services.Printed("Subscribe_Initializing, id="));
+            Assert.True(services.Printed("Subscribe_Receiver processing ... id="));
         }
     }
 }

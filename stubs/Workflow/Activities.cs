@@ -281,8 +281,6 @@ namespace System.Workflow.Runtime
             root.InstanceId = Guid.NewGuid();
         }
 
-        public Guid InstanceId { get { return root.InstanceId; } }
-
         public Activity GetWorkflowDefinition()
         {
             return root;

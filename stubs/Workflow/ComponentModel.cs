@@ -12,18 +12,16 @@ namespace System.Workflow.ComponentModel
 {
     public sealed class DependencyProperty
     {
-        DependencyProperty(string name, Type propertyType)
+        DependencyProperty(Type propertyType)
         {
-            Name = name;
             PropertyType = propertyType;
         }
 
-        public string Name { get; private set; }
         public Type PropertyType { get; private set; }
 
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType)
         {
-            return new DependencyProperty(name, propertyType);
+            return new DependencyProperty(propertyType);
         }
     }
 
@@ -157,7 +155,7 @@ namespace System.Workflow.ComponentModel
         }
     }
 
-    public enum ActivityExecutionStatus { Initialized, Executing, Canceling, Closed, Compensating, Faulting }
+    public enum ActivityExecutionStatus { Executing, Closed }
 
     public sealed class ActivityExecutionContext
     {

@@ -14,10 +14,7 @@ namespace System.Workflow.ComponentModel.Design
     {
         public ActivityDesignerThemeAttribute(Type designerThemeType)
         {
-            DesignerThemeType = designerThemeType;
         }
-
-        public Type DesignerThemeType { get; private set; }
     }
 
     public class SequenceDesigner
@@ -28,7 +25,7 @@ namespace System.Workflow.ComponentModel.Design
     {
     }
 
-    public enum LineAnchor { None, Rectangle, RectangleAnchor, RoundedRectangle, RoundedRectangleAnchor, Diamond, DiamondAnchor, Round, RoundAnchor, Arrow, ArrowAnchor }
+    public enum LineAnchor { None, ArrowAnchor }
 
     public class CompositeDesignerTheme
     {

@@ -50,6 +50,14 @@ namespace WelvaLix.WSTransfer
         {
             throw new FaultException(string.Format(reason, args));
         }
+
+        /// <summary>
+        /// Refuses more items than the limit; a limit of 0 allows all.
+        /// </summary>
+        internal static void Limit(int count, uint limit, string items)
+        {
+            if (limit > 0 && count > limit) Refuse("{0} {1}, at most {2} allowed", count, items, limit);
+        }
     }
 
     public class CreateRequest
@@ -113,7 +121,6 @@ namespace WelvaLix.WSTransfer
     public class Expression
     {
         public string Dialect { get; internal set; }
-        public string Value { get; internal set; }
     }
 
     public class Get : GetRequest
@@ -122,7 +129,7 @@ namespace WelvaLix.WSTransfer
         {
             IsResourceTransfer = true;
             Expressions = Transfer.Body(message, "Get").Where(e => e.Name.LocalName == "Expression")
-                .Select(e => new Expression() { Dialect = (string)e.Attribute("Dialect"), Value = e.Value }).ToList();
+                .Select(e => new Expression() { Dialect = (string)e.Attribute("Dialect") }).ToList();
         }
 
         public List<Expression> Expressions { get; private set; }
@@ -144,7 +151,7 @@ namespace WelvaLix.WSTransfer
         /// </summary>
         public void Validate(uint expressionsLimit)
         {
-            if (expressionsLimit > 0 && Expressions.Count > expressionsLimit) Transfer.Refuse("{0} expressions, at most {1} allowed", Expressions.Count, expressionsLimit);
+            Transfer.Limit(Expressions.Count, expressionsLimit, "expressions");
         }
     }
 
@@ -204,7 +211,7 @@ namespace WelvaLix.WSTransfer
         /// </summary>
         public void Validate(uint fragmentsLimit)
         {
-            if (fragmentsLimit > 0 && Fragments.Count > fragmentsLimit) Transfer.Refuse("{0} fragments, at most {1} allowed", Fragments.Count, fragmentsLimit);
+            Transfer.Limit(Fragments.Count, fragmentsLimit, "fragments");
         }
     }
 

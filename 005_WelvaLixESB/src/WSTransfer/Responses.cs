@@ -14,19 +14,18 @@ namespace WelvaLix.WSTransfer
     public abstract class TransferResponse
     {
         readonly string action;
+        readonly bool isResourceTransfer;
 
         protected TransferResponse(string action, bool isResourceTransfer)
         {
             this.action = Transfer.Namespace + "/" + action;
-            IsResourceTransfer = isResourceTransfer;
+            this.isResourceTransfer = isResourceTransfer;
         }
-
-        public bool IsResourceTransfer { get; private set; }
 
         public Message CreateMessage()
         {
             Message message = Message.CreateMessage(MessageVersion.Default, action, new Body(this));
-            if (IsResourceTransfer) message.Headers.Add(MessageHeader.CreateHeader(Transfer.ResourceTransfer, Transfer.ResourceTransferNamespace, null, new DataContractSerializer(typeof(object))));
+            if (isResourceTransfer) message.Headers.Add(MessageHeader.CreateHeader(Transfer.ResourceTransfer, Transfer.ResourceTransferNamespace, null, new DataContractSerializer(typeof(object))));
             return message;
         }
 
@@ -52,17 +51,17 @@ namespace WelvaLix.WSTransfer
 
     public class CreateResponse : TransferResponse
     {
+        readonly EndpointAddress resourceAddress;
+
         public CreateResponse(bool isResourceTransfer, EndpointAddress resourceAddress)
             : base("CreateResponse", isResourceTransfer)
         {
-            ResourceAddress = resourceAddress;
+            this.resourceAddress = resourceAddress;
         }
-
-        public EndpointAddress ResourceAddress { get; private set; }
 
         protected override void WriteBody(XmlDictionaryWriter writer)
         {
-            ResourceAddress.WriteTo(AddressingVersion.WSAddressing10, writer, "ResourceCreated", Transfer.Namespace);
+            resourceAddress.WriteTo(AddressingVersion.WSAddressing10, writer, "ResourceCreated", Transfer.Namespace);
         }
     }
 
