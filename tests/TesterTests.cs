@@ -64,6 +64,7 @@ namespace Enterprise.Tests
             WithRepositoryService(Repository(), (bootstrap, list) =>
             {
                 HostMetadata all = bootstrap.GetMetadata("HostA", "App", "M1", "*");
+                Assert.Equal("App", all.ApplicationName);
                 ServiceMetadata echo = all.List.Single(s => s.Name == "Echo");
                 Assert.Equal("Svc", echo.AppDomainHostName);
                 Assert.EndsWith("Echo.config", echo.Config);

@@ -76,9 +76,12 @@ namespace Enterprise.Tests
             Assert.Throws<FaultException>(() => PutWith().Validate());
             Put put = PutWith("urn:replace", "urn:xpath", "urn:insert", "urn:other");
             put.Validate();
-            Assert.Throws<FaultException>(() => put.Validate(new List<string>() { "urn:xpath" }));
-            put.Validate(new List<string>() { "urn:xpath", "urn:insert" });
+            Assert.Throws<FaultException>(() => put.Validate(new List<string>() { "urn:xpath", "urn:insert" }));
+            put.Validate(new List<string>() { "urn:xpath", "urn:other" });
             put.Validate((List<string>)null);
+            Assert.Throws<FaultException>(() => put.ValidateModes(new List<string>() { "urn:replace", "urn:xpath", "urn:other" }));
+            put.ValidateModes(new List<string>() { "urn:replace", "urn:insert" });
+            put.ValidateModes(null);
             Assert.Throws<FaultException>(() => put.Validate(1u));
             put.Validate(0u);
         }

@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Workflow.Activities;
+using System.Workflow.ComponentModel;
 using System.Xml;
 using WelvaLix.WSTransfer;
+using WelvaLix.WSTransferActivity;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -66,6 +70,26 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void CreateAndGet_ReplyCarriesWhatTheChildStepsLeft()
+        {
+            WorkflowServiceHost host = new WorkflowServiceHost(typeof(ChildStepsWorkflow));
+            Binding binding = new NetTcpBinding(SecurityMode.None);
+            host.AddServiceEndpoint(typeof(IWSTransfer).FullName, binding, "net.tcp://localhost:9220/ChildSteps");
+            host.AddServiceEndpoint(typeof(IWSTransferOperation).FullName, binding, "net.tcp://localhost:9220/ChildSteps");
+            host.Open();
+            try
+            {
+                Message created = Call.Send(9220, "ChildSteps", Request("Create", "<Resource xmlns='urn:test'/>", false)).CreateMessage();
+                Assert.Equal("net.tcp://localhost/set-by-a-child", Call.Body(created).InnerText);
+                Assert.Equal("from a child", Call.Send(9220, "ChildSteps", Request("Get", null, false)).CreateMessage().GetBody<string>());
+            }
+            finally
+            {
+                host.Abort();
+            }
+        }
+
+        [Fact]
         public void Get_MoreExpressionsThanTheLimitIsRefused()
         {
             string body = "<Get xmlns='" + RT + "'><Expression Dialect='urn:dialect'>a</Expression><Expression Dialect='urn:dialect'>b</Expression></Get>";
@@ -90,6 +114,48 @@ namespace Enterprise.Tests
             Message request = Request("Delete", null, false);
             request.Headers.Add(MessageHeader.CreateHeader("ResourceDescriptor", "http://www.servicebus.example/schemas/sb/2005/06/servicebus", new ResourceDescriptor() { Name = "MyResource" }));
             Assert.Equal(Transfer.Namespace + "/DeleteResponse", Send(request).Headers.Action);
+        }
+    }
+
+    /// <summary>WS_ResourceTransfer's Create and Get, each with a child step that changes what the reply is built from.</summary>
+    public class ChildStepsWorkflow : SequentialWorkflowActivity
+    {
+        public ChildStepsWorkflow()
+        {
+            WSRT_Create create = new WSRT_Create() { Name = "CreateProcessor" };
+            create.Activities.Add(Step(() => create.ResourceUri = "net.tcp://localhost/set-by-a-child"));
+            WSRT_Get get = new WSRT_Get() { Name = "GetProcessor" };
+            get.Activities.Add(Step(() => get.Results = new List<Result>() { new Result("from a child") }));
+            ListenActivity listen = new ListenActivity();
+            listen.Activities.Add(Receive(typeof(IWSTransfer), "Create", create));
+            listen.Activities.Add(Receive(typeof(IWSTransferOperation), "Get", get));
+            Activities.Add(listen);
+        }
+
+        static CodeActivity Step(Action step)
+        {
+            CodeActivity code = new CodeActivity();
+            code.ExecuteCode += (sender, e) => step();
+            return code;
+        }
+
+        /// <summary>A branch whose receive binds the request and the answer to the processor's, as WS_ResourceTransfer does.</summary>
+        static EventDrivenActivity Receive(Type contract, string operation, Activity processor)
+        {
+            ReceiveActivity receive = new ReceiveActivity() { Name = operation, CanCreateInstance = true, ServiceOperationInfo = new TypedOperationInfo() { ContractType = contract, Name = operation } };
+            receive.ParameterBindings.Add(Bind("request", processor.Name, operation + "Request"));
+            receive.ParameterBindings.Add(Bind("(ReturnValue)", processor.Name, operation + "Response"));
+            receive.Activities.Add(processor);
+            EventDrivenActivity branch = new EventDrivenActivity();
+            branch.Activities.Add(receive);
+            return branch;
+        }
+
+        static WorkflowParameterBinding Bind(string parameter, string activity, string path)
+        {
+            WorkflowParameterBinding binding = new WorkflowParameterBinding() { ParameterName = parameter };
+            binding.SetBinding(WorkflowParameterBinding.ValueProperty, new ActivityBind() { Name = activity, Path = path });
+            return binding;
         }
     }
 }

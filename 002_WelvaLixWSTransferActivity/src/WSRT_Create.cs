@@ -249,8 +249,8 @@ namespace WelvaLix.WSTransferActivity
         }
 
         /// <summary>
-        /// Fills the descriptor, runs the children, then returns an endpoint address that carries
-        /// the descriptor as a header.
+        /// Fills the descriptor and schedules the children; OnSequenceComplete builds the reply once
+        /// they have run.
         /// </summary>
         protected override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
@@ -282,10 +282,18 @@ namespace WelvaLix.WSTransferActivity
 
             // The child steps are scheduled through the SequenceActivity base, and their status is
             // what this activity returns.
-            ActivityExecutionStatus result = base.Execute(executionContext);
+            return base.Execute(executionContext);
+        }
 
-            // The descriptor is packed after base.Execute returns, so it carries the values as
-            // they stand at that point.
+        /// <summary>
+        /// Runs when the children have completed: returns an endpoint address that carries the
+        /// descriptor as a header.
+        /// </summary>
+        protected override void OnSequenceComplete(ActivityExecutionContext executionContext)
+        {
+            base.OnSequenceComplete(executionContext);
+            // The descriptor is packed after the children have run, so it carries the values they
+            // left.
             List<AddressHeader> headers = new List<AddressHeader>();
             headers.Add(AddressHeader.CreateAddressHeader("ResourceDescriptor", "http://www.servicebus.example/schemas/sb/2005/06/servicebus", ResourceDescriptor));
 
@@ -309,7 +317,6 @@ namespace WelvaLix.WSTransferActivity
             {
                 MessageResponse = CreateResponse.CreateMessage();
             }
-            return result;
         }
 
         #endregion

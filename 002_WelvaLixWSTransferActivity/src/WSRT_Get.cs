@@ -214,7 +214,7 @@ namespace WelvaLix.WSTransferActivity
 
         /// <summary>
         /// Builds the typed request if none was bound, checks transfer requests, reads the
-        /// descriptor header, runs the children, then shapes the reply.
+        /// descriptor header and schedules the children; OnSequenceComplete shapes the reply.
         /// </summary>
         protected override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
         {
@@ -246,14 +246,21 @@ namespace WelvaLix.WSTransferActivity
 
             // The child steps are scheduled through the SequenceActivity base, and their status is
             // what this activity returns.
-            ActivityExecutionStatus result = base.Execute(executionContext);
-            
+            return base.Execute(executionContext);
+        }
+
+        /// <summary>
+        /// Runs when the children have completed, so the reply carries the results they left.
+        /// </summary>
+        protected override void OnSequenceComplete(ActivityExecutionContext executionContext)
+        {
+            base.OnSequenceComplete(executionContext);
             GetResult getResult = new GetResult(Results);
             // The reply shape follows the request. A transfer request gets the whole result set,
             // and a plain get gets only the value of the first result.
             GetResponse = new GetResponse(GetRequest.IsResourceTransfer);                
-            // Results holds at least the two entries added above, so Results[0] exists at this
-            // point.
+            // Execute added two entries to Results, so Results[0] exists unless a child replaced
+            // or emptied the list.
             GetResponse.Resource = GetRequest.IsResourceTransfer ? getResult : (object)getResult.Results[0].Value;
             
             // The untyped reply is produced only when an untyped request was supplied.
@@ -261,7 +268,6 @@ namespace WelvaLix.WSTransferActivity
             {                                
                 MessageResponse = GetResponse.CreateMessage();
             }
-            return result;
         }
 
         #endregion

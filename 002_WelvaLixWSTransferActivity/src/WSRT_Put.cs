@@ -210,7 +210,7 @@ namespace WelvaLix.WSTransferActivity
             {
                 ((Put)PutRequest).Validate();
                 ((Put)PutRequest).Validate(SupportedDialects);
-                ((Put)PutRequest).Validate(SupportedModes);
+                ((Put)PutRequest).ValidateModes(SupportedModes);
                 ((Put)PutRequest).Validate(FragmentsLimit);
             }
 

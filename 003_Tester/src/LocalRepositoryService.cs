@@ -49,7 +49,7 @@ namespace Tester
 			HostMetadata ret = new HostMetadata()
 			{
 				HostName = hostName,
-				ApplicationName = storageLocation,
+				ApplicationName = applicationName,
 				MachineName = machineName,
 			};
 			string[] appDomains = Directory.GetDirectories( storageLocation );

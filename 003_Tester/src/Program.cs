@@ -45,10 +45,13 @@ namespace Tester
             }
             finally
             {
-                // sh stays null when the constructor throws; a host that faulted on Open can still
-                // throw from Close here.
+                // sh stays null when the constructor throws; a host that faulted on Open would
+                // throw from Close, so it is aborted instead.
                 if (sh != null)
-                    sh.Close();
+                {
+                    if (sh.State == CommunicationState.Faulted) sh.Abort();
+                    else sh.Close();
+                }
             }
         }
     }

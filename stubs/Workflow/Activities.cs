@@ -1,6 +1,7 @@
 // Stand-in for the Windows Workflow Foundation 3.5 engine (System.Workflow.Activities and
 // System.Workflow.Runtime): the activities this project's workflows use, run synchronously in-process.
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -12,8 +13,34 @@ using System.Workflow.Runtime;
 
 namespace System.Workflow.Activities
 {
+    /// <summary>
+    /// As in WF, Execute only schedules the enabled children and answers Executing; they run after it
+    /// returns, then OnSequenceComplete. With no child to run, OnSequenceComplete runs at once.
+    /// </summary>
     public class SequenceActivity : CompositeActivity
     {
+        protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
+        {
+            if (Scheduled.Any()) return ActivityExecutionStatus.Executing;
+            OnSequenceComplete(executionContext);
+            return ActivityExecutionStatus.Closed;
+        }
+
+        protected virtual void OnSequenceComplete(ActivityExecutionContext executionContext)
+        {
+        }
+
+        internal void RunChildren(ActivityExecutionContext executionContext)
+        {
+            foreach (Activity child in Scheduled) executionContext.ExecuteActivity(child);
+            OnSequenceComplete(executionContext);
+        }
+
+        /// <summary>The enabled children; fault handlers are not part of the sequence.</summary>
+        IEnumerable<Activity> Scheduled
+        {
+            get { return Activities.Where(a => a.Enabled && !(a is FaultHandlersActivity)); }
+        }
     }
 
     public class SequentialWorkflowActivity : SequenceActivity
@@ -195,11 +222,14 @@ namespace System.Workflow.Activities
                 if (binding != null) binding.Value = request.Inputs[i];
             }
             if (OperationValidation != null) OperationValidation(this, new OperationValidationEventArgs());
-            base.Execute(executionContext);
+            return base.Execute(executionContext);
+        }
+
+        protected override void OnSequenceComplete(ActivityExecutionContext executionContext)
+        {
             WorkflowParameterBinding returnValue = ParameterBindings.Find("(ReturnValue)");
-            request.ReturnValue = returnValue == null ? null : returnValue.Value;
-            request.Received = true;
-            return ActivityExecutionStatus.Closed;
+            executionContext.Request.ReturnValue = returnValue == null ? null : returnValue.Value;
+            executionContext.Request.Received = true;
         }
     }
 

@@ -170,9 +170,10 @@ namespace System.Workflow.ComponentModel
         /// <summary>The service call that started this instance; null when it was started otherwise.</summary>
         internal WorkflowRequest Request { get; private set; }
 
+        /// <summary>As in WF, a sequence that answers Executing has only scheduled its children: they run now.</summary>
         internal void ExecuteActivity(Activity activity)
         {
-            activity.Execute(this);
+            if (activity.Execute(this) == ActivityExecutionStatus.Executing) ((System.Workflow.Activities.SequenceActivity)activity).RunChildren(this);
         }
     }
 
@@ -260,16 +261,6 @@ namespace System.Workflow.ComponentModel
         internal override IEnumerable<Activity> Tree()
         {
             return new[] { this }.Concat(Activities.SelectMany(a => a.Tree()));
-        }
-
-        /// <summary>Runs the enabled children in order; fault handlers are not part of the sequence.</summary>
-        protected internal override ActivityExecutionStatus Execute(ActivityExecutionContext executionContext)
-        {
-            foreach (Activity child in Activities)
-            {
-                if (child.Enabled && !(child is FaultHandlersActivity)) executionContext.ExecuteActivity(child);
-            }
-            return ActivityExecutionStatus.Closed;
         }
     }
 

@@ -52,6 +52,18 @@ namespace WelvaLix.WSTransfer
         }
 
         /// <summary>
+        /// Refuses a value that isn't listed; a null list allows all.
+        /// </summary>
+        internal static void Supported(List<string> supported, IEnumerable<string> values, string what)
+        {
+            if (supported == null) return;
+            foreach (string value in values)
+            {
+                if (!supported.Contains(value)) Refuse("Unsupported {0} '{1}'", what, value);
+            }
+        }
+
+        /// <summary>
         /// Refuses more items than the limit; a limit of 0 allows all.
         /// </summary>
         internal static void Limit(int count, uint limit, string items)
@@ -139,11 +151,7 @@ namespace WelvaLix.WSTransfer
         /// </summary>
         public void Validate(List<string> supportedDialects)
         {
-            if (supportedDialects == null) return;
-            foreach (Expression expression in Expressions)
-            {
-                if (!supportedDialects.Contains(expression.Dialect)) Transfer.Refuse("Unsupported dialect '{0}'", expression.Dialect);
-            }
+            Transfer.Supported(supportedDialects, Expressions.Select(e => e.Dialect), "dialect");
         }
 
         /// <summary>
@@ -194,16 +202,19 @@ namespace WelvaLix.WSTransfer
         }
 
         /// <summary>
-        /// Refuses a fragment whose dialect and mode are both missing from the list; a null list allows all.
+        /// Refuses a fragment whose dialect isn't listed; a null list allows all.
         /// </summary>
-        public void Validate(List<string> supported)
+        public void Validate(List<string> supportedDialects)
         {
-            if (supported == null) return;
-            foreach (Fragment fragment in Fragments)
-            {
-                if (!supported.Contains(fragment.Dialect) && !supported.Contains(fragment.Mode))
-                    Transfer.Refuse("Unsupported fragment (mode '{0}', dialect '{1}')", fragment.Mode, fragment.Dialect);
-            }
+            Transfer.Supported(supportedDialects, Fragments.Select(f => f.Dialect), "dialect");
+        }
+
+        /// <summary>
+        /// Refuses a fragment whose mode isn't listed; a null list allows all.
+        /// </summary>
+        public void ValidateModes(List<string> supportedModes)
+        {
+            Transfer.Supported(supportedModes, Fragments.Select(f => f.Mode), "mode");
         }
 
         /// <summary>
