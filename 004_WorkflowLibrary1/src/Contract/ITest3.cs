@@ -14,7 +14,6 @@ using System.Workflow.ComponentModel.Design;
 using System.Workflow.Runtime;
 using System.Workflow.Activities;
 using System.Xml;
-using System.Collections.Generic;
 
 
 namespace Contract
