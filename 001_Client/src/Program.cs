@@ -13,7 +13,7 @@ namespace Client {
                     // so one failure never poisons later attempts.
                     factory = new ChannelFactory<ITest>("test");
                     var channel = factory.CreateChannel();
-                    string s = channel.Ping3("Loop", Convert.ToString(i));
+                    channel.Ping3("Loop", Convert.ToString(i));
 
                     factory.Close();
                     Console.WriteLine("Test: #{0}", i);

@@ -233,7 +233,6 @@ namespace WelvaLix.WSTransferActivity
 
         public virtual void Autobinding()
         {
-            Activity target = base.Parent;
         }
 
         /// <summary>
@@ -297,7 +296,7 @@ namespace WelvaLix.WSTransferActivity
             List<AddressHeader> headers = new List<AddressHeader>();
             headers.Add(AddressHeader.CreateAddressHeader("ResourceDescriptor", "http://www.servicebus.example/schemas/sb/2005/06/servicebus", ResourceDescriptor));
 
-            AddressHeaderCollection ahc = new AddressHeaderCollection(new AddressHeaderCollection(headers));
+            AddressHeaderCollection ahc = new AddressHeaderCollection(headers);
 
             // The resource address is either the configured ResourceUri or, when that is null or
             // empty, the address the caller sent to.

@@ -261,7 +261,7 @@ namespace WelvaLix.WSTransferActivity
             GetResponse = new GetResponse(GetRequest.IsResourceTransfer);                
             // Execute added two entries to Results, so Results[0] exists unless a child replaced
             // or emptied the list.
-            GetResponse.Resource = GetRequest.IsResourceTransfer ? getResult : (object)getResult.Results[0].Value;
+            GetResponse.Resource = GetRequest.IsResourceTransfer ? getResult : getResult.Results[0].Value;
             
             // The untyped reply is produced only when an untyped request was supplied.
             if (MessageRequest != null)

@@ -23,10 +23,9 @@ namespace Tester
                 try
                 {
                     sh = new ServiceHost(typeof(LocalRepositoryService));
-                    // The form is cast to IExtension<ServiceHostBase> and attached before Open, so
-                    // the service can reach the window through the host's extensions; a form that
-                    // does not implement it throws here and lands in the catch.
-                    sh.Extensions.Add((IExtension<ServiceHostBase>)f);
+                    // The form is attached before Open, so the service can reach the window through
+                    // the host's extensions.
+                    sh.Extensions.Add(f);
                     sh.Open();
                 }
                 catch (Exception e)

@@ -265,7 +265,6 @@ namespace WorkflowLibrary1
         private void validation(object sender, System.Workflow.Activities.OperationValidationEventArgs e)
         {
             Console.WriteLine("Validation");
-            return;
         }
 
         /// <summary>

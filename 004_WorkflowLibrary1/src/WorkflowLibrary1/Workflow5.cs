@@ -56,7 +56,7 @@ namespace WorkflowLibrary1
 
             // Uses the incoming To address, so this handler needs an active OperationContext and
             // fails outside a service call.
-            var headerCollection = new AddressHeaderCollection(new AddressHeaderCollection(headers));
+            var headerCollection = new AddressHeaderCollection(headers);
             Uri epUri = OperationContext.Current.IncomingMessageHeaders.To;
 
             EndpointAddress ep = new EndpointAddress(epUri, null, headerCollection);

@@ -104,7 +104,6 @@ namespace WorkflowLibrary1
             headers.Add(AddressHeader.CreateAddressHeader("ResourceDescriptor", "http://www.welvalix.net/schemas/sb/2005/06/servicebus", new WelvaLix.WSTransfer.ResourceDescriptor()));
 
             AddressHeaderCollection ac = new AddressHeaderCollection(headers);
-            ac = new AddressHeaderCollection(ac);
 
             Uri to = OperationContext.Current.IncomingMessageHeaders.To;
             EndpointAddress ea = new EndpointAddress(to, null, ac);
@@ -151,8 +150,7 @@ namespace WorkflowLibrary1
             Console.WriteLine("\n **** ProcessMessage - mediation OUT ****");
             // Without an OperationContext only the mediator logging is skipped; the response is
             // still built below.
-            bool bExpect = OperationContext.Current != null;
-            if (bExpect)
+            if (OperationContext.Current != null)
             {
                 // get the current service config data from the host extension
                 ServiceConfigDataService sd = OperationContext.Current.Host.Extensions.Find<ServiceConfigDataService>();
