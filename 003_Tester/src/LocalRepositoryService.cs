@@ -64,14 +64,14 @@ namespace Tester
 					string[] services = Directory.GetDirectories( appDomain );
 					foreach( string service in services )
 					{
-						DirectoryInfo tempServiceRepositoryDi = new DirectoryInfo( service );
-						if( tempServiceRepositoryDi.Name.StartsWith( "[" ) ) continue;
+						DirectoryInfo serviceDi = new DirectoryInfo( service );
+						if( serviceDi.Name.StartsWith( "[" ) ) continue;
 
-						string[] folders1 = Directory.GetDirectories( service );
-						foreach( string folder1 in folders1 )
+						string[] entries = Directory.GetDirectories( service );
+						foreach( string entry in entries )
 						{
-							DirectoryInfo tempServiceRepositoryDi1 = new DirectoryInfo( folder1 );
-							if( tempServiceRepositoryDi1.Name.StartsWith( "[" ) ) continue;
+							DirectoryInfo entryDi = new DirectoryInfo( entry );
+							if( entryDi.Name.StartsWith( "[" ) ) continue;
 
 							string baseAddresses = string.Empty;
 							string config = string.Empty;
@@ -79,7 +79,7 @@ namespace Tester
 							string rules = string.Empty;
 							string wsdl = string.Empty;
 							string xslt = string.Empty;
-							string[] files = Directory.GetFiles( folder1 );
+							string[] files = Directory.GetFiles( entry );
 							foreach( string file in files )
 							{
 								if( Path.GetFileName( file ).StartsWith( "[" ) ) continue;
@@ -105,8 +105,8 @@ namespace Tester
 
 							ret.List.Add( new ServiceMetadata()
 							{
-								AppDomainHostName = tempServiceRepositoryDi.Name,
-								Name = tempServiceRepositoryDi1.Name,
+								AppDomainHostName = serviceDi.Name,
+								Name = entryDi.Name,
 								Config = config,
 								Xoml = xoml,
 								Rules = rules,

@@ -131,8 +131,8 @@ namespace WorkflowLibrary1
 
             // A header whose value is null still adds an empty ResourceTransfer element to the
             // response.
-            MessageHeader tt = MessageHeader.CreateHeader("ResourceTransfer", "http://schemas.xmlsoap.org/ws/2006/08/resourceTransfer", null);
-            _returnValue.Headers.Add(tt);
+            MessageHeader header = MessageHeader.CreateHeader("ResourceTransfer", "http://schemas.xmlsoap.org/ws/2006/08/resourceTransfer", null);
+            _returnValue.Headers.Add(header);
 
         }
 
